@@ -1,0 +1,11 @@
+using System.Web;
+using System.Web.Mvc;
+
+namespace ShoesShop
+{
+    public class FilterConfig {
+        public static void RegisterGlobalFilters(GlobalFilterCollection filters) {
+            filters.Add(new HandleErrorAttribute());
+        }
+    }
+}

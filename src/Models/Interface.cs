@@ -1,0 +1,12 @@
+using System;
+using System.Web;
+
+namespace ShoesShop.Models
+{
+    public interface Interface
+    {
+        CustomerDetail customerLogin(String name, String pas);
+        Admin AdminLogin(String name, String pas);
+        bool customerRegister(CustomerDetail customerDetail);
+    }
+}
