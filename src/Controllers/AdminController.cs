@@ -6,6 +6,7 @@ using System.Web;
 using System.Web.Mvc;
 using ShoesShop.Models;
 using System.Web.Security;
+using EntityState = Microsoft.EntityFrameworkCore.EntityState;
 
 
 namespace ShoesShop.Controllers
@@ -123,7 +124,7 @@ namespace ShoesShop.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 file = Request.Files[i];
-                file.SaveAs(Server.MapPath("~\\Files\\" + file.FileName));
+                file.SaveAs(Server.MapPath("~/Files/" + file.FileName));
             }
 
             Product product = new Product();
@@ -136,7 +137,7 @@ namespace ShoesShop.Controllers
                 db.Products.Add(product);
                 db.SaveChanges();
               }
-           return View("Index");
+           return RedirectToAction("Index");
         }
 
         protected override void Dispose(bool disposing)

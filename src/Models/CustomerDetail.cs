@@ -1,0 +1,12 @@
+namespace ShoesShop.Models
+{
+    using System.ComponentModel.DataAnnotations;
+
+    public class CustomerDetail
+    {
+        [Key]
+        public int CId { get; set; }
+        public string UserName { get; set; }
+        public string Password { get; set; }
+    }
+}
