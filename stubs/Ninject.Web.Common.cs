@@ -1,6 +1,7 @@
 // Stand-in for Ninject.Web.Common (and its MVC wiring), which no registry serves here: the members that
 // App_Start/NinjectWebCommon calls. The kernel itself is the real Ninject package.
 using System;
+using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using Ninject.Activation.Caching;
@@ -47,7 +48,7 @@ namespace Ninject.Web.Common
 
         public void Init(HttpApplication context)
         {
-            modules = System.Linq.Enumerable.ToArray(new Bootstrapper().Kernel.GetAll<IHttpModule>());
+            modules = new Bootstrapper().Kernel.GetAll<IHttpModule>().ToArray();
             foreach (IHttpModule module in modules)
                 module.Init(context);
         }
