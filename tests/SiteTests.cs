@@ -16,10 +16,26 @@ public sealed class Site : IDisposable
         using var client = new HttpClient();
         for (var until = DateTime.Now.AddMinutes(5); ; Thread.Sleep(2000))
         {
-            try { if (client.GetAsync("http://127.0.0.1:8080/").Result.IsSuccessStatusCode) return; }
+            try { if (client.GetAsync("http://127.0.0.1:8080/").Result.IsSuccessStatusCode) break; }
             catch (AggregateException) { }
             if (DateTime.Now > until || run.HasExited) throw new Exception("the site did not start: see /tmp/shoesshop-run.log");
         }
+        Psql("CREATE EXTENSION IF NOT EXISTS pgcrypto; DELETE FROM \"Admins\" WHERE \"UserName\" = :'u';" +
+            "INSERT INTO \"Admins\" (\"UserName\", \"Password\") VALUES (:'u', crypt(:'p', gen_salt('bf')))", "-v u=tadm -v p=tpw");
+    }
+
+    // Runs SQL as the site's database user, with psql's -v variables, and returns what it prints.
+    public static string Psql(string sql, string variables)
+    {
+        var psql = Process.Start(new ProcessStartInfo("psql", "-tA -h 127.0.0.1 -U shoesshop shoesshop " + variables)
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            Environment = { ["PGPASSWORD"] = "shoesshop" }
+        })!;
+        psql.StandardInput.Write(sql);
+        psql.StandardInput.Close();
+        return psql.StandardOutput.ReadToEnd().Trim();
     }
 
     public void Dispose() => run.Kill(true);
@@ -51,8 +67,12 @@ public class SiteTests : IClassFixture<Site>
         return name;
     }
 
+    private void LogInAsAdmin() =>
+        Assert.Equal("/Admin/Index", Post("Home/customerLogin", "UserName", "tadm", "Password", "tpw", "LogId", "Admin"));
+
     private string CreateCustomer(string name)
     {
+        LogInAsAdmin();
         Assert.Equal("/Admin", Post("Admin/Create", "UserName", name, "Password", "pw"));
         return Regex.Match(Get("Admin/Index"), name + @"</td>\s*<td>\s*<a href=""/Admin/Details/(\d+)""").Groups[1].Value;
     }
@@ -82,21 +102,16 @@ public class SiteTests : IClassFixture<Site>
         Assert.Equal("/Home/Register", Post("Home/customerLogin", "UserName", name, "Password", "wrong", "LogId", "Customer"));
         Assert.Equal("/Customer/Index", Post("Home/customerLogin", "UserName", name, "Password", "secret", "LogId", "Customer"));
         Assert.Contains("My account", Get("Customer/Index"));
+        Assert.StartsWith("$2", Site.Psql("SELECT \"Password\" FROM \"CustomerDetails\" WHERE \"UserName\" = :'u'", "-v u=" + name));
     }
 
     [Fact]
     public void AdministratorLogsIn()
     {
-        var psql = Process.Start(new ProcessStartInfo("psql", "-h 127.0.0.1 -U shoesshop shoesshop -v u=tadm -v p=tpw")
-        {
-            RedirectStandardInput = true,
-            Environment = { ["PGPASSWORD"] = "shoesshop" }
-        })!;
-        psql.StandardInput.Write("INSERT INTO \"Admins\" (\"UserName\", \"Password\") SELECT :'u', :'p' WHERE NOT EXISTS (SELECT 1 FROM \"Admins\" WHERE \"UserName\" = :'u')");
-        psql.StandardInput.Close();
-        psql.WaitForExit();
+        Assert.StartsWith("/Home/Login?ReturnUrl=", browser.GetAsync("Admin/Index").Result.Headers.Location?.ToString());
         Assert.Equal("/Home/Register", Post("Home/customerLogin", "UserName", "tadm", "Password", "wrong", "LogId", "Admin"));
-        Assert.Equal("/Admin/Index", Post("Home/customerLogin", "UserName", "tadm", "Password", "tpw", "LogId", "Admin"));
+        LogInAsAdmin();
+        Assert.Equal(HttpStatusCode.OK, Status("Admin/Index"));
     }
 
     [Fact]
@@ -111,16 +126,21 @@ public class SiteTests : IClassFixture<Site>
     [Fact]
     public void AddedProductKeepsItsPictureAndIsFound()
     {
+        LogInAsAdmin();
         var name = NewName();
+        var picture = name + "-a-picture-with-a-long-name.png";
         var form = new MultipartFormDataContent
         {
             { new StringContent(name), "PName" }, { new StringContent("49.5"), "PPrice" }, { new StringContent("3"), "CountInStock" },
-            { new ByteArrayContent(new byte[] { 1, 2, 3 }), "file", name + ".png" }
+            { new ByteArrayContent(new byte[] { 1, 2, 3 }), "file", "shoes/" + picture }
         };
         Assert.Equal("/Admin", browser.PostAsync("Admin/save", form).Result.Headers.Location?.ToString());
-        Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(Site.Root, "src/Files", name + ".png")));
-        Assert.Contains($"\"PName\":\"{name}\",\"PPrice\":49.5,\"Detail\":\"../Files/{name}.png\",\"CountInStock\":3", Get("Customer/CheckProduct?ProductName=" + name));
+        Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(Site.Root, "src/Files", picture)));
+        Assert.Contains($"\"PName\":\"{name}\",\"PPrice\":49.5,\"Detail\":\"../Files/{picture}\",\"CountInStock\":3", Get("Customer/CheckProduct?ProductName=" + name));
         Assert.Equal("", Get("Customer/CheckProduct?ProductName=" + NewName()));
+        name = NewName();
+        Assert.Equal("/Admin", browser.PostAsync("Admin/save", new MultipartFormDataContent { { new StringContent(name), "PName" } }).Result.Headers.Location?.ToString());
+        Assert.Contains($"\"PName\":\"{name}\",\"PPrice\":null,\"Detail\":null", Get("Customer/CheckProduct?ProductName=" + name));
     }
 
     [Fact]
@@ -130,6 +150,7 @@ public class SiteTests : IClassFixture<Site>
         var id = CreateCustomer(name);
         Assert.Contains("User name: " + name, Get("Admin/Details/" + id));
         Assert.Equal(HttpStatusCode.NotFound, Status("Admin/Details/0"));
+        Assert.Equal("/Customer/Index", Post("Home/customerLogin", "UserName", name, "Password", "pw", "LogId", "Customer"));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
@@ -11,6 +12,7 @@ using EntityState = Microsoft.EntityFrameworkCore.EntityState;
 
 namespace ShoesShop.Controllers
 {
+    [Authorize]
     public class AdminController : Controller
     {
         private ShoesShopEntities4 db = new ShoesShopEntities4();
@@ -52,6 +54,7 @@ namespace ShoesShop.Controllers
         {
             if (ModelState.IsValid)
             {
+                customerdetail.Password = BCrypt.Net.BCrypt.HashPassword(customerdetail.Password);
                 db.CustomerDetails.Add(customerdetail);
                 db.SaveChanges();
                 return RedirectToAction("Index");
@@ -81,6 +84,7 @@ namespace ShoesShop.Controllers
         {
             if (ModelState.IsValid)
             {
+                customerdetail.Password = BCrypt.Net.BCrypt.HashPassword(customerdetail.Password);
                 db.Entry(customerdetail).State = EntityState.Modified;
                 db.SaveChanges();
                 return RedirectToAction("Index");
@@ -112,6 +116,10 @@ namespace ShoesShop.Controllers
         public ActionResult DeleteConfirmed(int id)
         {
             CustomerDetail customerdetail = db.CustomerDetails.Find(id);
+            if (customerdetail == null)
+            {
+                return HttpNotFound();
+            }
             db.CustomerDetails.Remove(customerdetail);
             db.SaveChanges();
             return RedirectToAction("Index");
@@ -123,17 +131,18 @@ namespace ShoesShop.Controllers
 
             for (int i = 0; i < Request.Files.Count; i++)
             {
+                if (Request.Files[i].ContentLength == 0) continue;
                 file = Request.Files[i];
-                file.SaveAs(Server.MapPath("~/Files/" + file.FileName));
+                file.SaveAs(Server.MapPath("~/Files/" + Path.GetFileName(file.FileName)));
             }
 
             Product product = new Product();
            
-           ShoesShopEntities4 db = new ShoesShopEntities4();
+           using ShoesShopEntities4 db = new ShoesShopEntities4();
            if (TryUpdateModel(product))
              {
             
-                product.Detail = "../Files/" + file.FileName;
+                if (file != null) product.Detail = "../Files/" + Path.GetFileName(file.FileName);
                 db.Products.Add(product);
                 db.SaveChanges();
               }

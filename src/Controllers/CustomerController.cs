@@ -43,7 +43,7 @@ namespace ShoesShop.Controllers
         public JsonResult CheckProduct()
         {
             String name = Request["ProductName"];
-            ShoesShopEntities4 db = new ShoesShopEntities4();
+            using ShoesShopEntities4 db = new ShoesShopEntities4();
             try
             {
                 Product cust = db.Products.First(x => x.PName.Equals(name));

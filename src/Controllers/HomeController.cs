@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
+using System.Web.Security;
 using ShoesShop.Models;
 
 namespace ShoesShop.Controllers
@@ -47,6 +48,7 @@ namespace ShoesShop.Controllers
                 Admin admin = shoesRep.AdminLogin(name, pas);
                 if (admin != null)
                 {
+                    FormsAuthentication.SetAuthCookie(name, false);
                     return RedirectToAction("../Admin/Index");
                 }
                 else
@@ -79,7 +81,7 @@ namespace ShoesShop.Controllers
 
         public JsonResult CheckUserName()
         {
-            ShoesShopEntities4 db = new ShoesShopEntities4();
+            using ShoesShopEntities4 db = new ShoesShopEntities4();
             String userName = Request["UserName"];
             CustomerDetail cust = db.CustomerDetails.Where(c => c.UserName == userName).FirstOrDefault();
             if (cust == null)

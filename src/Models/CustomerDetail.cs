@@ -7,6 +7,7 @@ namespace ShoesShop.Models
         [Key]
         public int CId { get; set; }
         public string UserName { get; set; }
+        [Required]
         public string Password { get; set; }
     }
 }

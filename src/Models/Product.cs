@@ -8,7 +8,7 @@ namespace ShoesShop.Models
         [Required]
         public string PName { get; set; }
         public Nullable<double> PPrice { get; set; }
-        [StringLength(40)]
+        [StringLength(264)] // "../Files/" and a file name of up to 255 characters
         public string Detail { get; set; }
         public Nullable<int> CountInStock { get; set; }
     }

@@ -12,7 +12,7 @@ namespace ShoesShop.Models
             {
                 try
                 {
-                    CustomerDetail customer = db.CustomerDetails.First(c => c.UserName.Equals(name) && c.Password.Equals(pas));
+                    CustomerDetail customer = db.CustomerDetails.Where(c => c.UserName.Equals(name)).AsEnumerable().First(c => BCrypt.Net.BCrypt.Verify(pas, c.Password));
                     return customer;
                 }
                 catch (Exception e)
@@ -28,7 +28,7 @@ namespace ShoesShop.Models
             {
                 try
                 {
-                    Admin admin = db.Admins.First(c => c.UserName.Equals(name) && c.Password.Equals(pas));
+                    Admin admin = db.Admins.Where(c => c.UserName.Equals(name)).AsEnumerable().First(c => BCrypt.Net.BCrypt.Verify(pas, c.Password));
                     return admin;
                 }
                 catch (Exception e)
@@ -45,6 +45,7 @@ namespace ShoesShop.Models
             {
                 try
                 {
+                    customerDetail.Password = BCrypt.Net.BCrypt.HashPassword(customerDetail.Password);
                     db.CustomerDetails.Add(customerDetail);
                     db.SaveChanges();
                     return true;
