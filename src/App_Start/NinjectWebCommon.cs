@@ -63,7 +63,7 @@ namespace ShoesShop.App_Start
         /// <param name="kernel">The kernel.</param>
         private static void RegisterServices(IKernel kernel)
         {
-            kernel.Bind<Interface>().To<ShoesRepositry>();
+            kernel.Bind<IShoesRepository>().To<ShoesRepositry>();
         }        
     }
 }

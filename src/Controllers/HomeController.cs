@@ -9,8 +9,8 @@ namespace ShoesShop.Controllers
 {
     public class HomeController : Controller
     {
-        private Interface shoesRep;
-        public HomeController(Interface rep)
+        private IShoesRepository shoesRep;
+        public HomeController(IShoesRepository rep)
         {
             this.shoesRep = rep;
         }

@@ -4,7 +4,7 @@ using System.Web;
 
 namespace ShoesShop.Models
 {
-    public class ShoesRepositry : Interface
+    public class ShoesRepositry : IShoesRepository
     {                
         public CustomerDetail customerLogin(string name, string pas)
         {

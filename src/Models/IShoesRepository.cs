@@ -3,7 +3,7 @@ using System.Web;
 
 namespace ShoesShop.Models
 {
-    public interface Interface
+    public interface IShoesRepository
     {
         CustomerDetail customerLogin(String name, String pas);
         Admin AdminLogin(String name, String pas);
