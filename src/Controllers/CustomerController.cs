@@ -46,8 +46,8 @@ namespace ShoesShop.Controllers
             using ShoesShopEntities4 db = new ShoesShopEntities4();
             try
             {
-                Product cust = db.Products.First(x => x.PName.Equals(name));
-                return Json(cust, JsonRequestBehavior.AllowGet);
+                Product product = db.Products.First(x => x.PName.Equals(name));
+                return Json(product, JsonRequestBehavior.AllowGet);
             }
             catch (Exception e)
             {
