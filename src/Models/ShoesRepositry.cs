@@ -12,8 +12,7 @@ namespace ShoesShop.Models
             {
                 try
                 {
-                    CustomerDetail customer = db.CustomerDetails.Where(c => c.UserName.Equals(name)).AsEnumerable().First(c => BCrypt.Net.BCrypt.Verify(pas, c.Password));
-                    return customer;
+                    return db.CustomerDetails.Where(c => c.UserName.Equals(name)).AsEnumerable().First(c => BCrypt.Net.BCrypt.Verify(pas, c.Password));
                 }
                 catch (Exception e)
                 {
@@ -28,8 +27,7 @@ namespace ShoesShop.Models
             {
                 try
                 {
-                    Admin admin = db.Admins.Where(c => c.UserName.Equals(name)).AsEnumerable().First(c => BCrypt.Net.BCrypt.Verify(pas, c.Password));
-                    return admin;
+                    return db.Admins.Where(c => c.UserName.Equals(name)).AsEnumerable().First(c => BCrypt.Net.BCrypt.Verify(pas, c.Password));
                 }
                 catch (Exception e)
                 {
